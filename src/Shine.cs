@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Inherits all of Wind's timed sprite flipbook behaviour unchanged.
+/// </summary>
+public class Shine : Wind {
+}
