@@ -97,8 +97,8 @@ public class Wind : MonoBehaviour {
 		isPlayingAnime = true;
 		animationElapsedSec += Time.deltaTime * Time.timeScale;
 
-		// Past the duration the animation ends without drawing, leaving the last frame visible.
-		if (animationElapsedSec > animationDurationSec) {
+		// At or past the duration the animation ends without drawing, leaving the last frame visible.
+		if (animationElapsedSec >= animationDurationSec) {
 			OnLastFrame();
 			return;
 		}
@@ -170,8 +170,7 @@ public class Wind : MonoBehaviour {
 	}
 
 	private int ElapsedTimeToSpriteIndex(float elapsedTime) {
-		// Maps elapsed time onto frames, e.g. 0.5s of 1s over 4 sprites gives index 2; elapsed
-		// exactly equal to the duration would give Count, past the last index.
+		// Maps elapsed time onto frames, e.g. 0.5s of 1s over 4 sprites gives index 2.
 		return Mathf.FloorToInt(elapsedTime / animationDurationSec * (float)sprites.Count);
 	}
 

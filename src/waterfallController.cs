@@ -27,6 +27,7 @@ public class waterfallController : MonoBehaviour {
 		}
 
 		if(isReversed == true){
+			gameObject.GetComponent<Animator> ().enabled = !isStopped;
 			GetComponent<Animator>().speed = -1;
 		}
 	}
