@@ -19,6 +19,7 @@ public class BirdController2 : MonoBehaviour {
 	private Vector3 rightPos;
 	private Vector3 leftPos;
 	private Vector3 target;
+	private bool isWaiting;
 	
 	// Use this for initialization
 	void Start () {
@@ -51,9 +52,9 @@ public class BirdController2 : MonoBehaviour {
 			                                         leftPos, 
 			                                         Time.deltaTime * 0.5f * speed);
 		}
-		// This holds for every frame spent at the marker, so a coroutine starts each of those
-		// frames until the first one moves the bird away.
-		if (Mathf.Abs (transform.position.x - rightPos.x) <= 0.01f) {
+		// One wait starts on reaching the marker, however many frames the bird spends there.
+		if (!isWaiting && Mathf.Abs (transform.position.x - rightPos.x) <= 0.01f) {
+			isWaiting = true;
 			StartCoroutine (repeatFlying ());
 		}
 		if(isStopping == true) {
@@ -68,6 +69,7 @@ public class BirdController2 : MonoBehaviour {
 		
 		yield return new WaitForSeconds(waitingTime);
 		transform.position = leftPos;		
+		isWaiting = false;
 		
 	}
 }

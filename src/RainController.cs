@@ -50,7 +50,7 @@ public class RainController : MonoBehaviour {
 
 		// Reversed flow climbs toward the top and wraps to the bottom, mirroring the forward loop;
 		// when stopped neither branch runs, so drops hold still.
-		if (isReversed) {
+		if (!isStopped && isReversed) {
 			rain1.transform.position = Vector3.MoveTowards(rain1.transform.position, originalPos , Time.deltaTime * 0.5f *speed);
 			rain2.transform.position = Vector3.MoveTowards(rain2.transform.position, originalPos, Time.deltaTime * 0.5f *speed);
 			rain3.transform.position = Vector3.MoveTowards(rain3.transform.position, originalPos, Time.deltaTime * 0.5f *speed);

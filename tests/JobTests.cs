@@ -86,10 +86,9 @@ public class JobTests {
 		Engine.Step(140);
 		Assert.Equal(2, scene.bird2.transform.position.x, 2);
 		Engine.Step(60);
-		Assert.Equal(-2, scene.bird2.transform.position.x, 2);
-		Engine.Step(150);
+		// One wait at the marker: it jumped back after waitingTime and flies right again at once.
 		float x = scene.bird2.transform.position.x;
-		Assert.InRange(x, -1.9f, 1.9f);
+		Assert.InRange(x, -1.7f, -1.3f);
 		Run(Status.Stopping, 10);
 		Assert.Equal(x, scene.bird2.transform.position.x);
 		Assert.False(scene.bird2.GetComponent<Animator>().enabled);
