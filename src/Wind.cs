@@ -171,7 +171,7 @@ public class Wind : MonoBehaviour {
 
 	private int ElapsedTimeToSpriteIndex(float elapsedTime) {
 		// Maps elapsed time onto frames, e.g. 0.5s of 1s over 4 sprites gives index 2.
-		return Mathf.FloorToInt(elapsedTime / animationDurationSec * (float)sprites.Count);
+		return Mathf.FloorToInt(elapsedTime / animationDurationSec * sprites.Count);
 	}
 
 	private void DisableAllSprites() {
