@@ -34,8 +34,7 @@ public class Branch : MonoBehaviour {
 
 		// Sounds are matched by id "Expand" and "Shrink"; without a match the Play call finds no
 		// player.
-		SoundEffectPlayer[] sePlayerArray = GetComponents<SoundEffectPlayer>();
-		foreach(SoundEffectPlayer sePlayer in sePlayerArray) {
+		foreach(SoundEffectPlayer sePlayer in GetComponents<SoundEffectPlayer>()) {
 			if(sePlayer.SoundIdEquals("Expand")) {
 				sePlayerExpand = sePlayer;
 			}else if(sePlayer.SoundIdEquals("Shrink")) {

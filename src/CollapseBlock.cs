@@ -62,8 +62,7 @@ public class CollapseBlock : MonoBehaviour {
 		float acceleration = Physics2D.gravity.y * rigidbody2D.gravityScale;
 		// Fall distance is 0.5 × g × t²; with gravity -9.81 and scale 1, after 1s the block is
 		// 4.905 units below its start.
-		float y = initialPos.y + (0.5f * acceleration * fallTimeElapsed * fallTimeElapsed);
-		return y;
+		return initialPos.y + (0.5f * acceleration * fallTimeElapsed * fallTimeElapsed);
 	}
 
 	private void ChangeYPos(float y) {
