@@ -22,7 +22,7 @@ public class BirdController : MonoBehaviour {
 	private Vector3 rightPos;
 	private Vector3 leftPos;
 
-	private Vector3 rightDestination;
+	private Vector3 destination;
 	private Vector3 target;
 	void Start () {
 		canFly = false;
@@ -34,7 +34,7 @@ public class BirdController : MonoBehaviour {
 		rightPos = rightDes.transform.position;
 		// Perch position, the point reversal flies the bird back to.
 		target = transform.position;
-		rightDestination = rightPos;
+		destination = rightPos;
 
 		idlingBird.GetComponent<SpriteRenderer> ().enabled = true;
 		idlingBird.GetComponent<BoxCollider2D> ().enabled = true;
@@ -56,7 +56,7 @@ public class BirdController : MonoBehaviour {
 				isStopping = false;
 				isStaying = false;
 				transform.position = Vector3.MoveTowards (transform.position, 
-				                                          rightDestination, 
+				                                          destination, 
 				                                          Time.deltaTime * 0.5f * speed);
 		}
 
@@ -94,10 +94,10 @@ public class BirdController : MonoBehaviour {
 		
 			// calculate flying bird flyto direction
 			if (coll.gameObject.transform.position.x < gameObject.transform.position.x) {
-					rightDestination = rightPos;
+					destination = rightPos;
 					transform.eulerAngles = new Vector3(0 ,0,0);
 			} else {
-					rightDestination = leftPos;
+					destination = leftPos;
 					transform.eulerAngles = new Vector3(0 ,180,0);
 				}
 			canFly = true;
