@@ -4,8 +4,9 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The start: one scene holding every kind of object in src/, wired as a scene file would wire them
-/// on the stand-in engine (stubs/UnityEngine). The player and the time buttons are acted for here.
+/// The example program: one scene holding every kind of object in src/, wired as a scene file would
+/// wire them on the stand-in engine (stubs/UnityEngine). The player and the time buttons are acted
+/// for here.
 /// </summary>
 public class Scene {
 	public TimelineManager timeline;

@@ -8,10 +8,10 @@ using Status = TimelineManager.Status;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of ../shared/JOBS.md, then the rules the jobs rest on. Each builds the example's
+/// One test for each thing the scenery does, then the rules it rests on. Each builds the example's
 /// scene, changes time through TimelineManager and steps frames of the stand-in engine.
 /// </summary>
-public class JobTests {
+public class SceneTests {
 	private Scene scene = new Scene();
 
 	void Run(Status status, int frames) {
@@ -24,7 +24,7 @@ public class JobTests {
 	}
 
 	//======================================
-	// 1. time control
+	// time control
 	//======================================
 	[Fact]
 	public void StatusSetsTimeScaleAndReachesEveryObject() {
@@ -47,7 +47,7 @@ public class JobTests {
 	}
 
 	//======================================
-	// 2, 3. birds
+	// birds
 	//======================================
 	[Fact]
 	public void StartledBirdFliesAwayStopsAndReverseBringsItHome() {
@@ -97,7 +97,7 @@ public class JobTests {
 	}
 
 	//======================================
-	// 4. branch
+	// branch
 	//======================================
 	[Fact]
 	public void BranchGrowsToItsLimitInFastForwardAndShrinksToItsStartInReverse() {
@@ -118,7 +118,7 @@ public class JobTests {
 	}
 
 	//======================================
-	// 5, 6. collapsing blocks
+	// collapsing blocks
 	//======================================
 	[Fact]
 	public void TouchedBlockFallsAfterItsSwitchLandsAndRisesInReverse() {
@@ -170,7 +170,7 @@ public class JobTests {
 	}
 
 	//======================================
-	// 7, 8. animations and grass
+	// animations and grass
 	//======================================
 	[Fact]
 	public void LoopingAnimationsPauseOnStopAndPlayBackwardsOnReverse() {
@@ -197,7 +197,7 @@ public class JobTests {
 	}
 
 	//======================================
-	// 9, 10. rain, wind and shine
+	// rain, wind and shine
 	//======================================
 	[Fact]
 	public void RainFallsAndWrapsToTheTopAndInReverseClimbsAndWrapsToTheBottom() {
